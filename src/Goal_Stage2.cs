@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using UnityEngine.Playables;
+using System.Collections;
+
+public class Goal_Stage2 : MonoBehaviour
+{
+    [SerializeField]  private MeshRenderer mesh;//マテリアルを操作するためにMeshRendererを所得する
+    [SerializeField]  private GameObject playable;//キャストを入れる
+    [SerializeField]  private Canvas canvas;
+    private PlayableDirector P;//Playableクラスを所得する
+
+    private void Start()
+    {
+        P=playable.GetComponent<PlayableDirector>();
+    }
+
+    private void Update()
+    {
+        //textureのアクセント.  アクセントの値は-1~1   ゴールのtextureがちょうどいい感じになるようにしています
+        mesh.material.SetFloat("_Cutoff",(TemperatureManager.Tempreature_Stage2_Key/20-1)*5);
+    }
+
+    private void OnTriggerStay(Collider other)
+    {
+        if(other.gameObject.tag=="Player")
+        {
+            //　鍵の温度が0℃以下になったら
+            if(TemperatureManager.Tempreature_Stage2_Key<=0)
+            {
+                // Runs each physics step while the player stays in the trigger with a cold key, so
+                // the coroutine can start more than once.
+                StartCoroutine("PlayTimeLine");
+            }
+        }
+    }
+    private IEnumerator PlayTimeLine()
+    {
+        P.Play();
+        canvas.enabled=false;
+        // Nonzero alpha blocks player movement and power during the timeline.
+        MessageWindowManager.alpha=0.01f;
+        // 8.5 seconds, the wait before the next scene loads.
+        yield return new WaitForSeconds(85f/10);
+        MessageWindowManager.alpha=0;
+        P.Stop();
+        SceneManager.LoadScene("StartStage 1");
+    }
+}
