@@ -35,19 +35,19 @@ public class Text_Stage1 : MonoBehaviour
 
     /// <summary>
     /// Every Find looks the object up by name each call; a missing or renamed object makes that
-    /// check fail with an exception.
+    /// check fail with an exception, and a hidden ice model or glass counts as not shown.
     /// </summary>
     public static void GimicMessage()
     {
         // Hint only while Model2 is active, so it stops once that ice model is hidden.
-        if (Vector3.Distance(GameObject.Find("氷_0").transform.position, GameObject.Find("女の子").transform.position) <= 12 && Message == true && GameObject.Find("Model2").activeSelf == true) // 12 はなんとなくしっくり来たから。
+        if (Vector3.Distance(GameObject.Find("氷_0").transform.position, GameObject.Find("女の子").transform.position) <= 12 && Message == true && GameObject.Find("Model2")?.activeSelf == true) // 12 はなんとなくしっくり来たから。
         {
             MessageWindowManager.Open("氷だ\nつるつるしていてよく滑りそう");
             Message = false;
         }
 
         //↑、座標で取ってきた
-        if (Vector3.Distance(GameObject.Find("氷_1").transform.position, GameObject.Find("女の子").transform.position) <= 12 && Message == true && GameObject.Find("Model3").activeSelf == true) // 12 はなんとなくしっくり来たから。
+        if (Vector3.Distance(GameObject.Find("氷_1").transform.position, GameObject.Find("女の子").transform.position) <= 12 && Message == true && GameObject.Find("Model3")?.activeSelf == true) // 12 はなんとなくしっくり来たから。
         {
             MessageWindowManager.Open("氷だ\nつるつるしていてよく滑りそう");
             Message = false;
@@ -60,7 +60,7 @@ public class Text_Stage1 : MonoBehaviour
             Message = false;
         }
 
-        if (Vector3.Distance(GameObject.Find("Grass").transform.position, GameObject.Find("女の子").transform.position) <= 14 && Message == true && GameObject.Find("ガラス").activeSelf == true) // 14 はなんとなくしっくり来たから。
+        if (Vector3.Distance(GameObject.Find("Grass").transform.position, GameObject.Find("女の子").transform.position) <= 14 && Message == true && GameObject.Find("ガラス")?.activeSelf == true) // 14 はなんとなくしっくり来たから。
         {
             MessageWindowManager.Open("これはガラスだ\nガラスって高い温度差で割れやすいって\n聞いたことある気がする");
             Message = false;
@@ -73,7 +73,7 @@ public class Text_Stage1 : MonoBehaviour
         }
 
         // Smallest radius, 5 units, because the big ice only hints up close.
-        if (Vector3.Distance(GameObject.Find("氷　代わり").transform.position, GameObject.Find("女の子").transform.position) <= 5 && Message == true && GameObject.Find("Model1").activeSelf == true)
+        if (Vector3.Distance(GameObject.Find("氷　代わり").transform.position, GameObject.Find("女の子").transform.position) <= 5 && Message == true && GameObject.Find("Model1")?.activeSelf == true)
         {
             MessageWindowManager.Open("すごく大きな氷！\n上に木が乗ってるけど、さっきの看板と\n関係あるのかな？");
             Message = false;

@@ -37,7 +37,7 @@ public class Text_Stage2 : MonoBehaviour
     /// </summary>
     public  static void GimicMessage()
     {
-        if (Vector3.Distance(GameObject.FindGameObjectWithTag("Ice").transform.position, GameObject.Find("女の子").transform.position) <= 12 && message == true && GameObject.Find("Model1").activeSelf == true)
+        if (Vector3.Distance(GameObject.FindGameObjectWithTag("Ice").transform.position, GameObject.Find("女の子").transform.position) <= 12 && message == true && GameObject.Find("Model1")?.activeSelf == true)
         {
             MessageWindowManager.Open("氷だ\nつるつるしていてよく滑りそう");
             message = false;
@@ -60,7 +60,7 @@ public class Text_Stage2 : MonoBehaviour
             }
         }
 
-        if (Vector3.Distance(GameObject.Find("Grass").transform.position, GameObject.Find("女の子").transform.position) <= 10 && message == true && GameObject.Find("ガラス1").activeSelf == true) // 10 はなんとなくしっくり来たから。
+        if (Vector3.Distance(GameObject.Find("Grass").transform.position, GameObject.Find("女の子").transform.position) <= 10 && message == true && GameObject.Find("ガラス1")?.activeSelf == true) // 10 はなんとなくしっくり来たから。
         {
             MessageWindowManager.Open("これはガラスだ\nガラスって高い温度差で割れやすいって\n聞いたことある気がする");
             message = false;
