@@ -69,7 +69,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours())
                 if (b.enabled && !b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
             Triggers();
-            foreach (MonoBehaviour b in Behaviours()) if (b.enabled) Send(b, "Update");
+            foreach (MonoBehaviour b in Behaviours()) if (b.enabled && b.started) Send(b, "Update");
             foreach (Coroutine c in coroutines.ToList())
                 if (!c.dead && (c.wait is WaitForSeconds ? Time.time + 1e-4f >= c.until : c.wait is WaitUntil u ? Check(c, u) : !(c.wait is WaitForEndOfFrame)))
                     Step(c);
