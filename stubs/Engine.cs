@@ -152,7 +152,7 @@ namespace UnityEngine
         internal static void Report(Exception e, string where)
         {
             exceptions++;
-            var trace = (e.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System."));
+            var trace = (e.StackTrace ?? "").Split('\n').TakeWhile(l => !l.Contains(" System.") && !l.Contains("InvokeStub_") && !l.Contains("UnityEngine.Engine"));
             Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + " (in " + where + ")\n" + string.Join("\n", trace));
         }
 
