@@ -243,7 +243,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         internal static Vector3 Normalize(Vector3 e) => new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z));
@@ -370,7 +369,6 @@ namespace UnityEngine
         public Color color = new Color(1, 1, 1);
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float value) ? value : 0;
     }
 
     public class MeshRenderer : Component
@@ -395,7 +393,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
+        bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
             new AnimatorStateInfo(GetBool("Power") ? "Armature|Power" : GetBool("Run") ? "Run" : "Armature|Idle");
