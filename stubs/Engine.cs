@@ -54,7 +54,6 @@ namespace UnityEngine
         public static GameObject Prefab(GameObject prefab)
         {
             objects.Remove(prefab);
-            prefab.inScene = false;
             foreach (Transform child in prefab.transform.children) Prefab(child.gameObject);
             return prefab;
         }

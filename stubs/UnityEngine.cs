@@ -130,7 +130,7 @@ namespace UnityEngine
         public string name;
         public string tag = "Untagged";
         internal readonly List<Component> components = new List<Component>();
-        internal bool kept, inScene = true;
+        internal bool kept;
 
         public GameObject(string name)
         {
