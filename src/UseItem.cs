@@ -19,6 +19,7 @@ public class UseItem : MonoBehaviour
     private Vector3 rot1;
     private Vector3 rot2;
     private bool check;
+    private bool doorOpened;
 
     private void Start()
     {
@@ -41,11 +42,11 @@ public class UseItem : MonoBehaviour
                 plane.transform.position+=transform.forward*heatPower;
                 check=true;
             }
-            // check is set on every heated frame, so a new door coroutine can start each such
-            // frame.
-            if(check)
+            // check is set on every heated frame; doorOpened lets the door coroutine start only once.
+            if(check && !doorOpened)
             {
                 check=false;
+                doorOpened=true;
                 StartCoroutine("OpenDoa");
             }
         }

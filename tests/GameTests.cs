@@ -187,7 +187,7 @@ public class GameTests
         Run("hold w 3.8");
         GameObject items = GameObject.Find("Items");
         Assert.NotNull(items);
-        Run("hold up 2.1", "wait 4");
+        Run("hold up 2.1", "wait 2.3");
         Assert.True(GameObject.Find("Plane").transform.position.y >= 24);
         Assert.True(items.transform.localScale.x < 1);
         Assert.Equal(50, GameObject.Find("Hinges").transform.GetChild(0).localEulerAngles.y, 1);
