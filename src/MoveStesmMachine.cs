@@ -51,7 +51,7 @@ public class MoveStesmMachine : MonoBehaviour
 
         // At 45 degrees or more, after water was added, MoveEre starts and inWater is cleared so
         // it starts once.
-        if (temp >= 45 && inWater == true && oneShotPlay == false && distance <= 16)
+        if (temp >= 45 && inWater == true && distance <= 16)
         {
             StartCoroutine("MoveEre");
             inWater = false;

@@ -316,13 +316,17 @@ public class GameTests
     }
 
     [Fact]
-    public void A_declined_or_cooled_elevator_ride_is_offered_again_while_hot()
+    public void A_declined_or_cooled_elevator_ride_or_one_walked_away_from_is_offered_again_while_hot()
     {
         Begin("Stage2", 1);
         GetItem.getBucket = true;
         Run("press space");
         Girl.transform.position = new Vector3(0, 0, 130);
-        Run("wait 0.1", "click yes", "press space", "hold up 2.6");
+        Run("wait 0.1", "click yes", "press space");
+        Girl.transform.position = new Vector3(0, 0, 110);
+        Run("wait 0.1");
+        Girl.transform.position = new Vector3(0, 0, 130);
+        Run("hold up 2.6");
         Assert.Contains("エレベーターに乗る?", Play.Screen());
         Run("click no", "wait 0.1");
         Assert.Contains("エレベーターに乗る?", Play.Screen());
