@@ -10,6 +10,7 @@ public class Goal : MonoBehaviour
     [SerializeField]  private GameObject playable;//キャストを入れる
     [SerializeField]  private Canvas canvas;
     private PlayableDirector P;//Playableクラスを所得する
+    private bool started;
 
     private void Start()
     {
@@ -27,10 +28,10 @@ public class Goal : MonoBehaviour
         if(other.gameObject.tag=="Player")
         {
             //　鍵の温度が0℃以下になったら
-            if(TemperatureManager.Temperature_Stage1_Key<=0)
+            if(TemperatureManager.Temperature_Stage1_Key<=0 && !started)
             {
-                 // Runs each physics step while the player stays in the trigger with a cold key,
-                 // so the coroutine can start more than once.
+                 // Starts once; the timeline then loads the next scene.
+                 started=true;
                  StartCoroutine("PlayTimeLine");
             }
         }
