@@ -97,8 +97,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage1_Ice1>51)Temperature_Stage1_Ice1=51;
                 Temperature=Temperature_Stage1_Ice1;
             }
-            // Range here is 6, but the hide test below uses 12 for this object, so between 6 and
-            // 12 the bar shows without this value changing.
+            // Range here is 6, and the hide test below uses 6 for this object too.
             if(Vector3.Distance(dis3_Stage1,Player.transform.position)<=6f)
             {
                 if(Input.GetKey("up"))
@@ -158,7 +157,7 @@ public class TemperatureManager:MonoBehaviour
             //　プレイヤーから遠い場合はバーを非表示
             if(Vector3.Distance(dis1_Stage1,Player.transform.position)>14f &&
             Vector3.Distance(dis2_Stage1,Player.transform.position)>12f &&
-            Vector3.Distance(dis3_Stage1,Player.transform.position)>12f &&
+            Vector3.Distance(dis3_Stage1,Player.transform.position)>6f &&
             Vector3.Distance(dis4_Stage1,Player.transform.position)>12f &&
             Vector3.Distance(dis5_Stage1,Player.transform.position)>20f &&
             Vector3.Distance(dis6_Stage1,Player.transform.position)>10f)
