@@ -116,7 +116,7 @@ public class MoveStesmMachine : MonoBehaviour
             // and hot enough.
             ItemCount.ClickButton = false;
             inWater = true;
-            oneShotPlay = false;
+            oneShotPlay = true;
         }
     }
 }
