@@ -20,7 +20,7 @@ public class Goal_Stage2 : MonoBehaviour
     private void Update()
     {
         //textureのアクセント.  アクセントの値は-1~1   ゴールのtextureがちょうどいい感じになるようにしています
-        mesh.material.SetFloat("_Cutoff",(TemperatureManager.Tempreature_Stage2_Key/20-1)*5);
+        mesh.material.SetFloat("_Cutoff",(TemperatureManager.Temperature_Stage2_Key/20-1)*5);
     }
 
     private void OnTriggerStay(Collider other)
@@ -28,7 +28,7 @@ public class Goal_Stage2 : MonoBehaviour
         if(other.gameObject.tag=="Player")
         {
             //　鍵の温度が0℃以下になったら
-            if(TemperatureManager.Tempreature_Stage2_Key<=0 && !started)
+            if(TemperatureManager.Temperature_Stage2_Key<=0 && !started)
             {
                 // Starts once; the timeline then loads the next scene.
                 started=true;

@@ -18,11 +18,11 @@ public class Grass : MonoBehaviour
     void Update()
     {
         // Grass must first be heated to 40, then cooled to 0, to break.
-        if(TemperatureManager.Tempreature_Stage1_Grass>=40)
+        if(TemperatureManager.Temperature_Stage1_Grass>=40)
         {
             breakFlag=true;
         }
-        if(TemperatureManager.Tempreature_Stage1_Grass<=0 && breakFlag && enableGrass)
+        if(TemperatureManager.Temperature_Stage1_Grass<=0 && breakFlag && enableGrass)
         {
             grass.SetActive(false);
             breakGrass.SetActive(true);

@@ -18,11 +18,11 @@ public class Grass_Stage2 : MonoBehaviour
     void Update()
     {
         // Same heat then cool order as stage 1, using the Stage2 value.
-        if(TemperatureManager.Tempreature_Stage2_Grass>=40)
+        if(TemperatureManager.Temperature_Stage2_Grass>=40)
         {
             breakFlag=true;
         }
-        if(TemperatureManager.Tempreature_Stage2_Grass<=0 && breakFlag && enableGrass)
+        if(TemperatureManager.Temperature_Stage2_Grass<=0 && breakFlag && enableGrass)
         {
             grass.SetActive(false);
             breakGrass.SetActive(true);

@@ -29,7 +29,7 @@ public class IceBlock_Stage2 : MonoBehaviour
 
         // At 40 or warmer the block's visual is hidden and the body turns kinematic, so it stops
         // moving.
-        if (TemperatureManager.Tempreature_Stage2_Ice >= 40f)
+        if (TemperatureManager.Temperature_Stage2_Ice >= 40f)
         {
             ice.SetActive(false);
 

@@ -16,7 +16,7 @@ public class IceBredge : MonoBehaviour
     private void Update()
     {
         //‚ ‚é‰·“x‚É‚È‚ç‚È‚¢‚Æ“–‚½‚è”»’è‚ªoz‚µ‚È‚¢
-        if (TemperatureManager.Tempreature_Stage2_IceBredge <= 15f) { 
+        if (TemperatureManager.Temperature_Stage2_IceBredge <= 15f) { 
             transform.GetChild(1).gameObject.GetComponentInChildren<MeshCollider>().enabled = true;
         }
         else
@@ -25,7 +25,7 @@ public class IceBredge : MonoBehaviour
         }
 
         //ƒVƒF[ƒ_[‚Å’Y‚³‚ğ•`‰æ
-        mesh.material.SetFloat("_Cutoff", (TemperatureManager.Tempreature_Stage2_IceBredge / 20f - 1) * 5);
+        mesh.material.SetFloat("_Cutoff", (TemperatureManager.Temperature_Stage2_IceBredge / 20f - 1) * 5);
 
     }
 }

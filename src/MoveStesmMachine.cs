@@ -33,7 +33,7 @@ public class MoveStesmMachine : MonoBehaviour
     {
         playerPos = Player.transform.position;
         distance = Vector3.Distance(myPos, playerPos);
-        temp = TemperatureManager.Tempreature_Stage2_Steam;
+        temp = TemperatureManager.Temperature_Stage2_Steam;
 
         // The 16 to 17 gap stops the fill prompt from firing again while the player stands at the
         // edge.

@@ -20,7 +20,7 @@ public class TemperatureManager:MonoBehaviour
     public static float Temperature_Stage1_Ice2;
     public static float Temperature_Stage1_Ice3;
     public static float Temperature_Stage1_Ice4;
-    public static float Tempreature_Stage1_Grass;
+    public static float Temperature_Stage1_Grass;
     public static float Temperature_Stage1_Key;
     private Vector3 dis1_Stage1;
     private Vector3 dis2_Stage1;
@@ -30,12 +30,12 @@ public class TemperatureManager:MonoBehaviour
     private Vector3 dis6_Stage1;
 
 
-    public static float Tempreature_Stage2_Ice;
-    public static float Tempreature_Stage2_Grass;
-    public static float Tempreature_Stage2_ItemBox;
-    public static float Tempreature_Stage2_Steam;
-    public static float Tempreature_Stage2_Key;
-    public static float Tempreature_Stage2_IceBredge;
+    public static float Temperature_Stage2_Ice;
+    public static float Temperature_Stage2_Grass;
+    public static float Temperature_Stage2_ItemBox;
+    public static float Temperature_Stage2_Steam;
+    public static float Temperature_Stage2_Key;
+    public static float Temperature_Stage2_IceBredge;
     private Vector3 dis1_Stage2;
     private Vector3 dis2_Stage2;
     private Vector3 dis3_Stage2;
@@ -71,17 +71,17 @@ public class TemperatureManager:MonoBehaviour
                 {
                     // Holding up raises by 10 per second, so from the Reset value of 10 an ice
                     // block reaches 40 in 3 seconds.
-                    Tempreature_Stage1_Grass+=10*Time.deltaTime;
+                    Temperature_Stage1_Grass+=10*Time.deltaTime;
                 }
                 if(Input.GetKey("down"))
                 {
-                    Tempreature_Stage1_Grass-=10*Time.deltaTime;
+                    Temperature_Stage1_Grass-=10*Time.deltaTime;
                 }
                 // Clamped to -1..51 so the 0 and 40 thresholds used elsewhere can always be
                 // crossed but values stay bounded.
-                if(Tempreature_Stage1_Grass<=-1)Tempreature_Stage1_Grass=-1;
-                if(Tempreature_Stage1_Grass>51)Tempreature_Stage1_Grass=51;
-                Temperature=Tempreature_Stage1_Grass;
+                if(Temperature_Stage1_Grass<=-1)Temperature_Stage1_Grass=-1;
+                if(Temperature_Stage1_Grass>51)Temperature_Stage1_Grass=51;
+                Temperature=Temperature_Stage1_Grass;
             }
             if(Vector3.Distance(dis2_Stage1,Player.transform.position)<=12f)
             {
@@ -183,85 +183,85 @@ public class TemperatureManager:MonoBehaviour
             {
                 if(Input.GetKey("up"))
                 {
-                    Tempreature_Stage2_Grass+=10*Time.deltaTime;
+                    Temperature_Stage2_Grass+=10*Time.deltaTime;
                 }
                 if(Input.GetKey("down"))
                 {
-                    Tempreature_Stage2_Grass-=10*Time.deltaTime;
+                    Temperature_Stage2_Grass-=10*Time.deltaTime;
                 }
-                if(Tempreature_Stage2_Grass<=-1)Tempreature_Stage2_Grass=-1;
-                if(Tempreature_Stage2_Grass>51)Tempreature_Stage2_Grass=51;
-                Temperature=Tempreature_Stage2_Grass;
+                if(Temperature_Stage2_Grass<=-1)Temperature_Stage2_Grass=-1;
+                if(Temperature_Stage2_Grass>51)Temperature_Stage2_Grass=51;
+                Temperature=Temperature_Stage2_Grass;
             }
             if(Vector3.Distance(dis2_Stage2,Player.transform.position)<=12f)
             {
                 if(Input.GetKey("up"))
                 {
-                    Tempreature_Stage2_Ice+=10*Time.deltaTime;
+                    Temperature_Stage2_Ice+=10*Time.deltaTime;
                 }
                 if(Input.GetKey("down"))
                 {
-                    Tempreature_Stage2_Ice-=10*Time.deltaTime;
+                    Temperature_Stage2_Ice-=10*Time.deltaTime;
                 }
-                if(Tempreature_Stage2_Ice<=-1)Tempreature_Stage2_Ice=-1;
-                if(Tempreature_Stage2_Ice>51)Tempreature_Stage2_Ice=51;
-                Temperature=Tempreature_Stage2_Ice;
+                if(Temperature_Stage2_Ice<=-1)Temperature_Stage2_Ice=-1;
+                if(Temperature_Stage2_Ice>51)Temperature_Stage2_Ice=51;
+                Temperature=Temperature_Stage2_Ice;
             }
             if(Vector3.Distance(dis3_Stage2,Player.transform.position)<=12f)
             {
                 if(Input.GetKey("up"))
                 {
-                    Tempreature_Stage2_ItemBox+=10*Time.deltaTime;
+                    Temperature_Stage2_ItemBox+=10*Time.deltaTime;
                 }
                 if(Input.GetKey("down"))
                 {
-                    Tempreature_Stage2_ItemBox-=10*Time.deltaTime;
+                    Temperature_Stage2_ItemBox-=10*Time.deltaTime;
                 }
-                if(Tempreature_Stage2_ItemBox<=-1)Tempreature_Stage2_ItemBox=-1;
-                if(Tempreature_Stage2_ItemBox>51)Tempreature_Stage2_ItemBox=51;
-                Temperature=Tempreature_Stage2_ItemBox;
+                if(Temperature_Stage2_ItemBox<=-1)Temperature_Stage2_ItemBox=-1;
+                if(Temperature_Stage2_ItemBox>51)Temperature_Stage2_ItemBox=51;
+                Temperature=Temperature_Stage2_ItemBox;
             }
             if(Vector3.Distance(dis4_Stage2,Player.transform.position)<=12f)
             {
                 if(Input.GetKey("up"))
                 {
-                    Tempreature_Stage2_Steam+=10*Time.deltaTime;
+                    Temperature_Stage2_Steam+=10*Time.deltaTime;
                 }
                 if(Input.GetKey("down"))
                 {
-                    Tempreature_Stage2_Steam-=10*Time.deltaTime;
+                    Temperature_Stage2_Steam-=10*Time.deltaTime;
                 }
-                if(Tempreature_Stage2_Steam<=-1)Tempreature_Stage2_Steam=-1;
-                if(Tempreature_Stage2_Steam>51)Tempreature_Stage2_Steam=51;
-                Temperature=Tempreature_Stage2_Steam;
+                if(Temperature_Stage2_Steam<=-1)Temperature_Stage2_Steam=-1;
+                if(Temperature_Stage2_Steam>51)Temperature_Stage2_Steam=51;
+                Temperature=Temperature_Stage2_Steam;
             }
             if(Vector3.Distance(dis5_Stage2,Player.transform.position)<=10f)
             {
                 if(Input.GetKey("up"))
                 {
-                    Tempreature_Stage2_Key+=10*Time.deltaTime;
+                    Temperature_Stage2_Key+=10*Time.deltaTime;
                 }
                 if(Input.GetKey("down"))
                 {
-                    Tempreature_Stage2_Key-=10*Time.deltaTime;
+                    Temperature_Stage2_Key-=10*Time.deltaTime;
                 }
-                if(Tempreature_Stage2_Key<=-1)Tempreature_Stage2_Key=-1;
-                if(Tempreature_Stage2_Key>51)Tempreature_Stage2_Key=51;
-                Temperature=Tempreature_Stage2_Key;
+                if(Temperature_Stage2_Key<=-1)Temperature_Stage2_Key=-1;
+                if(Temperature_Stage2_Key>51)Temperature_Stage2_Key=51;
+                Temperature=Temperature_Stage2_Key;
             }
             if(Vector3.Distance(dis6_Stage2,Player.transform.position)<=22f)
             {
                 if(Input.GetKey("up"))
                 {
-                    Tempreature_Stage2_IceBredge+=10*Time.deltaTime;
+                    Temperature_Stage2_IceBredge+=10*Time.deltaTime;
                 }
                 if(Input.GetKey("down"))
                 {
-                    Tempreature_Stage2_IceBredge-=10*Time.deltaTime;
+                    Temperature_Stage2_IceBredge-=10*Time.deltaTime;
                 }
-                if(Tempreature_Stage2_IceBredge<=-1)Tempreature_Stage2_IceBredge=-1;
-                if(Tempreature_Stage2_IceBredge>51)Tempreature_Stage2_IceBredge=51;
-                Temperature=Tempreature_Stage2_IceBredge;
+                if(Temperature_Stage2_IceBredge<=-1)Temperature_Stage2_IceBredge=-1;
+                if(Temperature_Stage2_IceBredge>51)Temperature_Stage2_IceBredge=51;
+                Temperature=Temperature_Stage2_IceBredge;
             }
 
             //　プレイヤーから遠い場合はバーを非表示
@@ -291,16 +291,16 @@ public class TemperatureManager:MonoBehaviour
         Temperature_Stage1_Ice2=10;
         Temperature_Stage1_Ice3=10;
         Temperature_Stage1_Ice4=10;
-        Tempreature_Stage1_Grass=20;
+        Temperature_Stage1_Grass=20;
         // Keys start at 35 and goals need 0 or below, so about 3.5 seconds of cooling is required.
         Temperature_Stage1_Key=35;
 
-        Tempreature_Stage2_Ice=10;
-        Tempreature_Stage2_Grass=20;
-        Tempreature_Stage2_ItemBox=20;
-        Tempreature_Stage2_Steam=20;
-        Tempreature_Stage2_Key=35;
-        Tempreature_Stage2_IceBredge=35;
+        Temperature_Stage2_Ice=10;
+        Temperature_Stage2_Grass=20;
+        Temperature_Stage2_ItemBox=20;
+        Temperature_Stage2_Steam=20;
+        Temperature_Stage2_Key=35;
+        Temperature_Stage2_IceBredge=35;
 
     }
 }

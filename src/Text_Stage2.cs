@@ -76,7 +76,7 @@ public class Text_Stage2 : MonoBehaviour
         if (Vector3.Distance(GameObject.Find("IceBredge").transform.position, GameObject.Find("女の子").transform.position) <= 22 && message == true) // 22はちょうどよかったから。
         {
             // At 15 or below the bridge is described as frozen, above it as water.
-            if (TemperatureManager.Tempreature_Stage2_IceBredge <= 15)
+            if (TemperatureManager.Temperature_Stage2_IceBredge <= 15)
             {
                 MessageWindowManager.Open("凍ってる");
                 message = false;

@@ -34,7 +34,7 @@ public class UseItem : MonoBehaviour
         if(GetItem.itemCount==3 && distance<=12f)
         {
             items.gameObject.SetActive(true);
-            if(TemperatureManager.Tempreature_Stage2_ItemBox>=40 && plane.transform.position.y<=24)
+            if(TemperatureManager.Temperature_Stage2_ItemBox>=40 && plane.transform.position.y<=24)
             {
                 // Shrinks each frame while heated, so with heatPower 0.01 scale falls to about
                 // 0.99^n after n frames.

@@ -123,7 +123,7 @@ public class GameTests
         Run("press space", "hold w 5.1", "hold up 1");
         Assert.Equal(20, TemperatureManager.Temperature_Stage1_Ice1, 1);
         Assert.Equal(10, TemperatureManager.Temperature_Stage1_Ice2);
-        Assert.Equal(20, TemperatureManager.Tempreature_Stage1_Grass);
+        Assert.Equal(20, TemperatureManager.Temperature_Stage1_Grass);
         Assert.Equal(35, TemperatureManager.Temperature_Stage1_Key);
         Assert.Contains("temperature bar 0.20", Play.Screen());
 
