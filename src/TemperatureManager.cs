@@ -22,12 +22,12 @@ public class TemperatureManager:MonoBehaviour
     public static float Temperature_Stage1_Ice4;
     public static float Temperature_Stage1_Grass;
     public static float Temperature_Stage1_Key;
-    private Vector3 dis1_Stage1;
-    private Vector3 dis2_Stage1;
-    private Vector3 dis3_Stage1;
-    private Vector3 dis4_Stage1;
-    private Vector3 dis5_Stage1;
-    private Vector3 dis6_Stage1;
+    private Vector3 grassPos_Stage1;
+    private Vector3 ice1Pos_Stage1;
+    private Vector3 ice2Pos_Stage1;
+    private Vector3 ice3Pos_Stage1;
+    private Vector3 ice4Pos_Stage1;
+    private Vector3 goalPos_Stage1;
 
 
     public static float Temperature_Stage2_Ice;
@@ -36,12 +36,12 @@ public class TemperatureManager:MonoBehaviour
     public static float Temperature_Stage2_Steam;
     public static float Temperature_Stage2_Key;
     public static float Temperature_Stage2_IceBredge;
-    private Vector3 dis1_Stage2;
-    private Vector3 dis2_Stage2;
-    private Vector3 dis3_Stage2;
-    private Vector3 dis4_Stage2;
-    private Vector3 dis5_Stage2;
-    private Vector3 dis6_Stage2;
+    private Vector3 grassPos_Stage2;
+    private Vector3 icePos_Stage2;
+    private Vector3 itemBoxPos_Stage2;
+    private Vector3 elevatorPos_Stage2;
+    private Vector3 goalPos_Stage2;
+    private Vector3 iceBredgePos_Stage2;
 
     void Start()
     {
@@ -49,12 +49,12 @@ public class TemperatureManager:MonoBehaviour
         // in Update instead.
         if(SceneManager.GetActiveScene().name=="Stage1")
         {
-        dis1_Stage1=GameObject.Find("Grass").transform.position;
-        dis2_Stage1=GameObject.Find("氷_0").transform.position;
-        dis3_Stage1=GameObject.Find("氷\u3000代わり").transform.position;
-        dis4_Stage1=GameObject.Find("氷_1").transform.position;
-        dis5_Stage1=GameObject.Find("氷柱").transform.position;
-        dis6_Stage1=GameObject.Find("Goal").transform.position;
+        grassPos_Stage1=GameObject.Find("Grass").transform.position;
+        ice1Pos_Stage1=GameObject.Find("氷_0").transform.position;
+        ice2Pos_Stage1=GameObject.Find("氷\u3000代わり").transform.position;
+        ice3Pos_Stage1=GameObject.Find("氷_1").transform.position;
+        ice4Pos_Stage1=GameObject.Find("氷柱").transform.position;
+        goalPos_Stage1=GameObject.Find("Goal").transform.position;
         }
 
         Reset();
@@ -65,7 +65,7 @@ public class TemperatureManager:MonoBehaviour
         {
             // When ranges overlap, every object in range is heated together and the last block
             // that runs wins Temperature, so order here decides what the bar shows.
-            if(Vector3.Distance(dis1_Stage1,Player.transform.position)<=14f)
+            if(Vector3.Distance(grassPos_Stage1,Player.transform.position)<=14f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -83,7 +83,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage1_Grass>51)Temperature_Stage1_Grass=51;
                 Temperature=Temperature_Stage1_Grass;
             }
-            if(Vector3.Distance(dis2_Stage1,Player.transform.position)<=12f)
+            if(Vector3.Distance(ice1Pos_Stage1,Player.transform.position)<=12f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -98,7 +98,7 @@ public class TemperatureManager:MonoBehaviour
                 Temperature=Temperature_Stage1_Ice1;
             }
             // Range here is 6, and the hide test below uses 6 for this object too.
-            if(Vector3.Distance(dis3_Stage1,Player.transform.position)<=6f)
+            if(Vector3.Distance(ice2Pos_Stage1,Player.transform.position)<=6f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -112,7 +112,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage1_Ice2>51)Temperature_Stage1_Ice2=51;
                 Temperature=Temperature_Stage1_Ice2;
             }
-            if(Vector3.Distance(dis4_Stage1,Player.transform.position)<=12f)
+            if(Vector3.Distance(ice3Pos_Stage1,Player.transform.position)<=12f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -126,7 +126,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage1_Ice3>51)Temperature_Stage1_Ice3=51;
                 Temperature=Temperature_Stage1_Ice3;
             }
-             if(Vector3.Distance(dis5_Stage1,Player.transform.position)<=20f)
+             if(Vector3.Distance(ice4Pos_Stage1,Player.transform.position)<=20f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -140,7 +140,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage1_Ice4>51)Temperature_Stage1_Ice4=51;
                 Temperature=Temperature_Stage1_Ice4;
             }
-             if(Vector3.Distance(dis6_Stage1,Player.transform.position)<=10f)
+             if(Vector3.Distance(goalPos_Stage1,Player.transform.position)<=10f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -155,12 +155,12 @@ public class TemperatureManager:MonoBehaviour
                 Temperature=Temperature_Stage1_Key;
             }
             //　プレイヤーから遠い場合はバーを非表示
-            if(Vector3.Distance(dis1_Stage1,Player.transform.position)>14f &&
-            Vector3.Distance(dis2_Stage1,Player.transform.position)>12f &&
-            Vector3.Distance(dis3_Stage1,Player.transform.position)>6f &&
-            Vector3.Distance(dis4_Stage1,Player.transform.position)>12f &&
-            Vector3.Distance(dis5_Stage1,Player.transform.position)>20f &&
-            Vector3.Distance(dis6_Stage1,Player.transform.position)>10f)
+            if(Vector3.Distance(grassPos_Stage1,Player.transform.position)>14f &&
+            Vector3.Distance(ice1Pos_Stage1,Player.transform.position)>12f &&
+            Vector3.Distance(ice2Pos_Stage1,Player.transform.position)>6f &&
+            Vector3.Distance(ice3Pos_Stage1,Player.transform.position)>12f &&
+            Vector3.Distance(ice4Pos_Stage1,Player.transform.position)>20f &&
+            Vector3.Distance(goalPos_Stage1,Player.transform.position)>10f)
             {
                 TempBar.SetActive(false);
             }else{
@@ -172,14 +172,14 @@ public class TemperatureManager:MonoBehaviour
         // frame.
         if(SceneManager.GetActiveScene().name=="Stage2")
         {
-            dis1_Stage2=GameObject.Find("Grass").transform.position;
-            dis2_Stage2=GameObject.Find("氷 (2)").transform.position;
-            dis3_Stage2=GameObject.Find("箱").transform.position;
-            dis4_Stage2=GameObject.Find("エレベーター").transform.position;
-            dis5_Stage2=GameObject.Find("Goal").transform.position;
-            dis6_Stage2=GameObject.Find("IceBredge").transform.position;
+            grassPos_Stage2=GameObject.Find("Grass").transform.position;
+            icePos_Stage2=GameObject.Find("氷 (2)").transform.position;
+            itemBoxPos_Stage2=GameObject.Find("箱").transform.position;
+            elevatorPos_Stage2=GameObject.Find("エレベーター").transform.position;
+            goalPos_Stage2=GameObject.Find("Goal").transform.position;
+            iceBredgePos_Stage2=GameObject.Find("IceBredge").transform.position;
 
-            if(Vector3.Distance(dis1_Stage2,Player.transform.position)<=12f)
+            if(Vector3.Distance(grassPos_Stage2,Player.transform.position)<=12f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -193,7 +193,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage2_Grass>51)Temperature_Stage2_Grass=51;
                 Temperature=Temperature_Stage2_Grass;
             }
-            if(Vector3.Distance(dis2_Stage2,Player.transform.position)<=12f)
+            if(Vector3.Distance(icePos_Stage2,Player.transform.position)<=12f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -207,7 +207,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage2_Ice>51)Temperature_Stage2_Ice=51;
                 Temperature=Temperature_Stage2_Ice;
             }
-            if(Vector3.Distance(dis3_Stage2,Player.transform.position)<=12f)
+            if(Vector3.Distance(itemBoxPos_Stage2,Player.transform.position)<=12f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -221,7 +221,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage2_ItemBox>51)Temperature_Stage2_ItemBox=51;
                 Temperature=Temperature_Stage2_ItemBox;
             }
-            if(Vector3.Distance(dis4_Stage2,Player.transform.position)<=12f)
+            if(Vector3.Distance(elevatorPos_Stage2,Player.transform.position)<=12f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -235,7 +235,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage2_Steam>51)Temperature_Stage2_Steam=51;
                 Temperature=Temperature_Stage2_Steam;
             }
-            if(Vector3.Distance(dis5_Stage2,Player.transform.position)<=10f)
+            if(Vector3.Distance(goalPos_Stage2,Player.transform.position)<=10f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -249,7 +249,7 @@ public class TemperatureManager:MonoBehaviour
                 if(Temperature_Stage2_Key>51)Temperature_Stage2_Key=51;
                 Temperature=Temperature_Stage2_Key;
             }
-            if(Vector3.Distance(dis6_Stage2,Player.transform.position)<=22f)
+            if(Vector3.Distance(iceBredgePos_Stage2,Player.transform.position)<=22f)
             {
                 if(Input.GetKey("up"))
                 {
@@ -265,12 +265,12 @@ public class TemperatureManager:MonoBehaviour
             }
 
             //　プレイヤーから遠い場合はバーを非表示
-            if(Vector3.Distance(dis1_Stage2,Player.transform.position)>12f &&
-            Vector3.Distance(dis2_Stage2,Player.transform.position)>12f  &&
-            Vector3.Distance(dis3_Stage2,Player.transform.position)>12f &&
-            Vector3.Distance(dis4_Stage2,Player.transform.position)>12f &&
-            Vector3.Distance(dis5_Stage2,Player.transform.position)>10f &&
-            Vector3.Distance(dis6_Stage2,Player.transform.position)>22f)
+            if(Vector3.Distance(grassPos_Stage2,Player.transform.position)>12f &&
+            Vector3.Distance(icePos_Stage2,Player.transform.position)>12f  &&
+            Vector3.Distance(itemBoxPos_Stage2,Player.transform.position)>12f &&
+            Vector3.Distance(elevatorPos_Stage2,Player.transform.position)>12f &&
+            Vector3.Distance(goalPos_Stage2,Player.transform.position)>10f &&
+            Vector3.Distance(iceBredgePos_Stage2,Player.transform.position)>22f)
             {
                 TempBar.SetActive(false);
             }else{
