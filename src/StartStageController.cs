@@ -30,8 +30,8 @@ public class StartStageController : MonoBehaviour
     Vector3 playerRotate;
     Vector3 rot1;
     Vector3 rot2;            		 // ヒンジについているドアの回転値を取得するのに使う変数
-    bool StageCount1 =true;
-    bool StageCount2 = true;
+    bool oneShotStage1 =true;
+    bool oneShotStage2 = true;
 
     // Start is called before the first frame update
     void Start()
@@ -46,8 +46,8 @@ public class StartStageController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // StageCount1 makes this run once per scene load even though stageCount stays 1.
-        if (MessageWindowManager.stageCount == 1 && StageCount1 == true)
+        // oneShotStage1 makes this run once per scene load even though stageCount stays 1.
+        if (MessageWindowManager.stageCount == 1 && oneShotStage1 == true)
         {
             Bom.Play();
             playerRotate.y = -90.0f;
@@ -60,10 +60,10 @@ public class StartStageController : MonoBehaviour
             Tereporter1.SetActive(false);
             // Swaps the active teleporter so the next trip leads to the second stage.
             Tereporter2.SetActive(true);
-            StageCount1 = false;
+            oneShotStage1 = false;
         }
 
-        if (MessageWindowManager.stageCount == 2 && StageCount2 == true)
+        if (MessageWindowManager.stageCount == 2 && oneShotStage2 == true)
         {
             Bom.Play();
             playerRotate.y = 90.0f;
@@ -74,7 +74,7 @@ public class StartStageController : MonoBehaviour
             Tereporter2.SetActive(false);
             // Started by name; the coroutine must keep the name OpenDoa.
             StartCoroutine("OpenDoa");
-            StageCount2 = false;
+            oneShotStage2 = false;
         }   
     }
 
