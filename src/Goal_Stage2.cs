@@ -9,12 +9,12 @@ public class Goal_Stage2 : MonoBehaviour
     [SerializeField]  private MeshRenderer mesh;//マテリアルを操作するためにMeshRendererを所得する
     [SerializeField]  private GameObject playable;//キャストを入れる
     [SerializeField]  private Canvas canvas;
-    private PlayableDirector P;//Playableクラスを所得する
+    private PlayableDirector director;//Playableクラスを所得する
     private bool started;
 
     private void Start()
     {
-        P=playable.GetComponent<PlayableDirector>();
+        director=playable.GetComponent<PlayableDirector>();
     }
 
     private void Update()
@@ -38,14 +38,14 @@ public class Goal_Stage2 : MonoBehaviour
     }
     private IEnumerator PlayTimeLine()
     {
-        P.Play();
+        director.Play();
         canvas.enabled=false;
         // Nonzero alpha blocks player movement and power during the timeline.
         MessageWindowManager.alpha=0.01f;
         // 8.5 seconds, the wait before the next scene loads.
         yield return new WaitForSeconds(85f/10);
         MessageWindowManager.alpha=0;
-        P.Stop();
+        director.Stop();
         SceneManager.LoadScene("StartStage 1");
     }
 }
