@@ -185,7 +185,7 @@ public static class Play
         Add<AudioSource>(girl);
         Add<wark>(girl, ("run", Add<AudioSource>(Obj("RunSound", x, y, z, girl.transform))),
             ("Hot", Effect("加熱エフェクト")), ("Cold", Effect("冷却エフェクト")));
-        Add<NewBehaviourScript1>(girl);
+        Add<MouseTurn>(girl);
         Add<PostEffect>(Obj("Camera", x, y + 3, z - 8, girl.transform), ("filter", new Material { color = new Color(0.8f, 0.9f, 1f) }));
         return girl;
     }
@@ -195,7 +195,7 @@ public static class Play
     {
         GameObject ui = Obj("StageUI");
         GameObject bar = Obj("TempBar", parent: ui.transform);
-        Add<TB>(bar, ("_slider", Add<Slider>(bar)));
+        Add<TemperatureBar>(bar, ("_slider", Add<Slider>(bar)));
         Add<TemperatureManager>(Obj("TemperatureManager"), ("temperatureText", Add<Text>(Obj("TemperatureText", parent: bar.transform))),
             ("Player", girl), ("TempBar", bar));
         return Add<Canvas>(ui);

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Shows the temperature on a slider as a fraction of 100.
 /// </summary>
-public class TB : MonoBehaviour
+public class TemperatureBar : MonoBehaviour
 {
     [SerializeField]
     Slider _slider;

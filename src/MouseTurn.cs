@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Turns the object left and right with horizontal mouse movement.
 /// </summary>
-public class NewBehaviourScript1 : MonoBehaviour
+public class MouseTurn : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
