@@ -49,7 +49,7 @@ using UnityEngine.SceneManagement;
 
             if(MessageWindowManager.Yes_or_No)
             {
-                Instantiate(ItemGetEffect,new Vector3(myPos.x,myPos.y,myPos.z),Quaternion.identity);
+                Instantiate(ItemGetEffect,myPos,Quaternion.identity);
                 Far_n.Play();
                 GetItem.getBucket=true;
                 ItemCount.ClickButton=false;

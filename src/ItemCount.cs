@@ -68,7 +68,7 @@ public class ItemCount : MonoBehaviour
         {
 
             Instantiate(ItemGetEffect,
-                new Vector3(myPos.x, myPos.y, myPos.z),
+                myPos,
                 Quaternion.identity);
 
             Fwa_n.Play();

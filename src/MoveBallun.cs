@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class MoveBallun : MonoBehaviour
 {
-    private Vector3 BullunPos;
-
     // Start is called before the first frame update
     void Start()
     {
@@ -17,9 +15,7 @@ public class MoveBallun : MonoBehaviour
     void Update()
     {
         // 0.2 per frame, so the speed depends on frame rate.
-        BullunPos = new Vector3(transform.position.x + 0.2f, transform.position.y, transform.position.z);
-
-        transform.position = BullunPos;
+        transform.position = new Vector3(transform.position.x + 0.2f, transform.position.y, transform.position.z);
 
         if (transform.position.x >= 600)
         {

@@ -97,9 +97,8 @@ public class MoveStesmMachine : MonoBehaviour
             Elevator.Play();
             yield return new WaitForSeconds(1f);
             // The player is moved while the screen is black.
-            playerPos = new Vector3(-6, 15, 190);
             GetComponentInChildren<Animator>().enabled = true;
-            Player.transform.position = playerPos;
+            Player.transform.position = new Vector3(-6, 15, 190);
 
             yield return new WaitForSeconds(5f);
             Elevator.Stop();
