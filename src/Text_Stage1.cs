@@ -25,7 +25,7 @@ public class Text_Stage1 : MonoBehaviour
         if (SceneManager.GetActiveScene().name == "Stage1" && MessageWindowManager.stageCount == 0)
         {
             // Lets Text_Start show its next message on return to the start stage.
-            Text_Start.chengeComent = true;
+            Text_Start.changeComment = true;
             // From here stageCount reads 1, which StartStageController and LoadScenemanager use to
             // pick the next step.
             MessageWindowManager.stageCount++;
@@ -37,7 +37,7 @@ public class Text_Stage1 : MonoBehaviour
     /// Every Find looks the object up by name each call; a missing or renamed object makes that
     /// check fail with an exception, and a hidden ice model or glass counts as not shown.
     /// </summary>
-    public static void GimicMessage()
+    public static void GimmickMessage()
     {
         // Hint only while Model2 is active, so it stops once that ice model is hidden.
         if (Vector3.Distance(GameObject.Find("氷_0").transform.position, GameObject.Find("女の子").transform.position) <= 12 && Message == true && GameObject.Find("Model2")?.activeSelf == true) // 12 はなんとなくしっくり来たから。

@@ -25,7 +25,7 @@ public class Text_Stage2 : MonoBehaviour
         // Runs once, because stageCount moves from 1 to 2 in the same frame.
         if (SceneManager.GetActiveScene().name == "Stage2" && MessageWindowManager.stageCount == 1)
         {
-            Text_Start.chengeComent = true;
+            Text_Start.changeComment = true;
             MessageWindowManager.stageCount = MessageWindowManager.stageCount + 1;
             MessageWindowManager.Open("きっとここにもカギがあるはず\nどうにかして見つけなきゃ");
         }
@@ -35,7 +35,7 @@ public class Text_Stage2 : MonoBehaviour
     /// Same latch pattern as stage 1: message resets only when the girl is away from every object
     /// below.
     /// </summary>
-    public  static void GimicMessage()
+    public  static void GimmickMessage()
     {
         if (Vector3.Distance(GameObject.FindGameObjectWithTag("Ice").transform.position, GameObject.Find("女の子").transform.position) <= 12 && message == true && GameObject.Find("Model1")?.activeSelf == true)
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement; // "Scene"にアクセスしたいから必要
 
 /// <summary>
-/// Shows the start-stage message for the current stageCount when chengeComent is set.
+/// Shows the start-stage message for the current stageCount when changeComment is set.
 /// </summary>
 public class Text_Start : MonoBehaviour
 {
@@ -10,7 +10,7 @@ public class Text_Start : MonoBehaviour
     /// Set true by the stage scripts so the next start-stage visit gets new text; cleared after one
     /// message.
     /// </summary>
-    public static bool chengeComent = true;
+    public static bool changeComment = true;
 
     GameObject hinge;
     GameObject gate;
@@ -21,7 +21,7 @@ public class Text_Start : MonoBehaviour
     void Update()
     {
         // StartStageの時だけ来るようにする
-        if (chengeComent == true)
+        if (changeComment == true)
         {
             // StartStageの３場面目まで行ったらStageの方に出現したメッセージで大丈夫そうだけど、すぐ下のifを書いた。
             if (SceneManager.GetActiveScene().name == "StartStage 1")
@@ -38,17 +38,17 @@ public class Text_Start : MonoBehaviour
                             // The gate is hidden in cases 0 and 1; case 2 leaves it for
                             // StartStageController to show after the doors open.
                             gate.SetActive(false);
-                            chengeComent = false;
+                            changeComment = false;
                             break;
                         case 1:
                             MessageWindowManager.Open("カギをとったら外に出れた もう1本あったら扉が開くかもしれない");
                             gate = GameObject.Find("ゲート");
                             gate.SetActive(false);
-                            chengeComent = false;
+                            changeComment = false;
                             break;
                         case 2:
                             MessageWindowManager.Open("とびらが開いた！　先に進んでみよう");
-                            chengeComent = false;
+                            changeComment = false;
                             break;
                     }
                 }

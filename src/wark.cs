@@ -94,11 +94,11 @@ public class wark : MonoBehaviour
         }
         if(SceneManager.GetActiveScene().name=="Stage1")//ステージ1のときだけ通知を受け取る
         {
-            Text_Stage1.GimicMessage();
+            Text_Stage1.GimmickMessage();
         }
         if(SceneManager.GetActiveScene().name=="Stage2")//ステージ2のときだけ通知を受け取る
         {
-            Text_Stage2.GimicMessage();
+            Text_Stage2.GimmickMessage();
         }
     }
 
